@@ -1,0 +1,4 @@
+/// <summary>
+/// Terrain shader levels. Reordering changes stored selections.
+/// </summary>
+public enum TerrainShaderLod { POM, PM, SIMPLE, CLASSIC }
