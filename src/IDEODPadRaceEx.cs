@@ -180,9 +180,7 @@ public class IDEODPadRaceEx : MonoBehaviour
 			
 			if (_VideoModeDirty)
 			{
-				// Cycles CamDPad to CamAccel to VRAccel and back. The switch steps from the
-				// current value, so after SelectController the mode lands one step past the one
-				// passed in.
+				// Cycles CamDPad to CamAccel to VRAccel and back, stepping from the current value.
 				switch (_VideoModeSelection)
 				{
 					case VideoControlMode.VRAccel:
@@ -231,8 +229,9 @@ public class IDEODPadRaceEx : MonoBehaviour
 	
 	public void SelectController(VideoControlMode vc)
 	{
-		_VideoModeSelection = vc;
-		_VideoModeDirty = true;
+		if (vc == VideoControlMode.CamDPad) SelectCamDPadMode();
+		else if (vc == VideoControlMode.CamAccel) SelectCamAccelMode();
+		else SelectVRAccelMode();
 	}
 	
 	public void SelectNextCamera()

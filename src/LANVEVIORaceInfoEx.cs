@@ -119,8 +119,8 @@ public class LANVEVIORaceInfoEx : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Averages the instant frame rate over half-second windows, scaled by timeScale; the window
-	/// restarts just before the division, so m_frames is at least 1.
+	/// Averages the instant frame rate over half-second windows, scaled by timeScale; the division
+	/// comes before the window restarts, so m_frames is at least 1.
 	/// </summary>
 	private void ComputeFPS()
 	{
@@ -128,14 +128,14 @@ public class LANVEVIORaceInfoEx : MonoBehaviour
         m_accum += Time.timeScale/Time.deltaTime;
         ++m_frames;
  
+        m_fps = (float)(m_accum / m_frames);
+
 		if( m_timeleft <= 0.0 )
 		{
 		    m_timeleft = m_updateInterval;
 		    m_accum = 0;
 		    m_frames = 0;
 		}
- 
-        m_fps = (float)(m_accum / m_frames);
     
 		_fpsText.text = "FPS: " + m_fps.ToString("F2");
 	}

@@ -198,7 +198,7 @@ public class LANVEVIOVehicleExInput : MonoBehaviour
         switch (_ControleModeSelection) 
         { 
             case ControlMode.Tap:
-                if (_DPadRaceEx != null && _DPadRaceEx._VideoModeSelection != IDEODPadRaceEx.VideoMode.TAP_LAYOUT)
+                if (_DPadRaceEx != null && _DPadRaceEx._VideoModeSelection != IDEODPadRaceEx.VideoControlMode.CamDPad)
                 {
                     _ControleModeSelection = ControlMode.TapAndAccelerometer;
                 }
@@ -210,7 +210,7 @@ public class LANVEVIOVehicleExInput : MonoBehaviour
                 break;
 
             case ControlMode.TapAndAccelerometer:
-                if (_DPadRaceEx != null && _DPadRaceEx._VideoModeSelection == IDEODPadRaceEx.VideoMode.TAP_LAYOUT)
+                if (_DPadRaceEx != null && _DPadRaceEx._VideoModeSelection == IDEODPadRaceEx.VideoControlMode.CamDPad)
                 {
                     _DPadRaceEx.ShowDPad();
                     _ControleModeSelection = ControlMode.Tap;

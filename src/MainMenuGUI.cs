@@ -97,7 +97,7 @@ public class MainMenuGUI : MonoBehaviour {
 	/// </summary>
 	public string GetSelectNextControllerLabel() {
 		string bt = "None";
-		if(_gameMgr.GetSelectedController() == IDEODPadRaceEx.VideoControlMode.CamReplay) bt="Cam + DPad";
+		if(_gameMgr.GetSelectedController() == IDEODPadRaceEx.VideoControlMode.CamDPad) bt="Cam + DPad";
 		else if(_gameMgr.GetSelectedController() == IDEODPadRaceEx.VideoControlMode.CamAccel) bt="Cam + Accel";
 		else if(_gameMgr.GetSelectedController() == IDEODPadRaceEx.VideoControlMode.VRAccel) bt="VR + Accel";
 		return bt;
