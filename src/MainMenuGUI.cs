@@ -13,6 +13,7 @@ public class MainMenuGUI : MonoBehaviour {
 	Language _LangBut = new Language();
 	
 	private GameManager _gameMgr ;
+	private GooglePlayDownloadObb _downloadObb;
 
     // GUI stuffs
 
@@ -70,6 +71,7 @@ public class MainMenuGUI : MonoBehaviour {
 
 	void Awake(){
 		_gameMgr = GameManager.GetGameManager();	
+		_downloadObb = GetComponent<GooglePlayDownloadObb>();
  		_ScreenRes.Init (Screen.currentResolution.width, Screen.currentResolution.height);
 		_LangBut.Init();
 
@@ -365,7 +367,7 @@ public class MainMenuGUI : MonoBehaviour {
 		else {
 			_ShowGUI=false;
 			_levelsPage = 0;
-			_gameMgr.LoadLevel(lvl);
+			_downloadObb.LoadLevel(lvl);
 
 		}	
 	}

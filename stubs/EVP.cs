@@ -97,7 +97,7 @@ namespace EVP
         public void Repair()
         {
             damage = 0f;
-            Debug.Log("Repaired " + name);
+            Debug.Log("Repaired " + gameObject.name);
         }
     }
 }
