@@ -102,9 +102,9 @@ public class GameManager : MonoBehaviour
 		// The info text is hidden again every frame.
 		_textInfo.enabled = false;
 
-		// Setters only mark the presets dirty; values reach the vehicle and cameras here, at most
-		// once per frame.
-		if (_PresetsDirty)
+		// Setters and LoadPrefs only mark the presets dirty; values reach the vehicle and cameras
+		// here, at most once per frame, once the pad has applied a pending control mode.
+		if (_PresetsDirty && !_DPadRaceEx._VideoModeDirty)
 		{
 			if (_VehicleExInput)
 			{
@@ -220,6 +220,7 @@ public class GameManager : MonoBehaviour
 		{
 			_DPadRaceEx.SelectController ( IDEODPadRaceEx.VideoControlMode.VRAccel );
 		}
+		_PresetsDirty = true;
 	}
 	
 	public void SavePrefs ()
@@ -265,7 +266,7 @@ public class GameManager : MonoBehaviour
 		if (_DPadRaceEx)
 		{
 			_DPadRaceEx.SelectNextController ();
-			// Marks dirty so the next Update saves the new VRType.
+			// Marks dirty so the Update after the pad's tick saves the new VRType.
 			_PresetsDirty = true;
 		}
 	}

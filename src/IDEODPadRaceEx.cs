@@ -18,7 +18,7 @@ public class IDEODPadRaceEx : MonoBehaviour
 	/// Mode and camera changes are only flagged here and applied on the next half-second tick in
 	/// FixedUpdate.
 	/// </summary>
-	private bool _VideoModeDirty = false;
+	public bool _VideoModeDirty = false;
 	
 	private bool _camDirty = false;
 
@@ -240,14 +240,13 @@ public class IDEODPadRaceEx : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each press first clears both axes, so the left and right branches always start from zero and
-	/// yield exactly -0.1 or 0.1.
+	/// Each press first clears the steering axis, so the left and right branches always start from
+	/// zero and yield exactly -0.1 or 0.1; the pedals only flag the press for Update.
 	/// </summary>
 	private void Pressed(Vector2 pos)
 	{
 		//Reset controller
 		MoveHorizontal = 0f;
-		MoveForward = 0f;
 		Vector3 scent = Vector3.zero;
 		if (forward.HitTest(pos))
 		{

@@ -42,6 +42,7 @@ public class LANVEVIOTrackTimeMgr : MonoBehaviour
 		RaceTime = 0;
 		_lastCheckpointId = 0;
 		_currentLap = 0;
+		_currentSection = 0;
 		_currentLapTime = 0.0f;
 		_currentSectionTime = 0.0f;
 		

@@ -29,8 +29,9 @@ namespace EVP
         /// <summary>Stops the target and clears its inputs.</summary>
         public void Reset()
         {
-            if (target) FixedUpdateAxis(0f, 0f, 0f, 0f, false);
-            if (target) target.speed = 0f;
+            if (!target) return;
+            FixedUpdateAxis(0f, 0f, 0f, 0f, false);
+            target.speed = 0f;
         }
     }
 
