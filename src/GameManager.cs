@@ -220,6 +220,7 @@ public class GameManager : MonoBehaviour
 		{
 			_DPadRaceEx.SelectController ( IDEODPadRaceEx.VideoControlMode.VRAccel );
 		}
+		// The loaded values reach the vehicle and cameras on the next Update.
 		_PresetsDirty = true;
 	}
 	
