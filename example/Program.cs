@@ -95,6 +95,7 @@ public static class Program
         cameras.AddComponent<AudioListener>();
         LANVEVIOCamSelect camSelect = cameras.AddComponent<LANVEVIOCamSelect>();
         (camSelect.CamLeft, camSelect.CamRight, camSelect.CamCenter) = (eyes[0].AddComponent<Camera>(), eyes[1].AddComponent<Camera>(), eyes[2].AddComponent<Camera>());
+        camSelect.CamLeft.enabled = camSelect.CamRight.enabled = false;
         eyes[0].transform.localPosition = new Vector3(-0.03f, 0f, 0f);
         eyes[1].transform.localPosition = new Vector3(0.03f, 0f, 0f);
 

@@ -102,8 +102,8 @@ public class GameManager : MonoBehaviour
 		// The info text is hidden again every frame.
 		_textInfo.enabled = false;
 
-		// Setters and LoadPrefs only mark the presets dirty; values reach the vehicle and cameras
-		// here, at most once per frame, once the pad has applied a pending control mode.
+		// Setters and LoadPrefs only mark the presets dirty; values reach the vehicle, cameras and
+		// debug HUD here, at most once per frame, once the pad has applied a pending control mode.
 		if (_PresetsDirty && !_DPadRaceEx._VideoModeDirty)
 		{
 			if (_VehicleExInput)
@@ -113,6 +113,7 @@ public class GameManager : MonoBehaviour
 				_VehicleExInput.fAccelSensitivityVfwd = _AccelSensitivity;
 				_VehicleExInput.fAccelSensitivityVrev = _BrakeSensitivity;
 			}
+			if (_HUDDebug) _HUDDebug.SetActive ( _DebugInfoVisible );
 			// Without all five, the camera layout is skipped but the prefs are still saved.
 			if (_VehicleCamController && _VROffcenter && _CamNormal && _CamVRLeft && _CamVRRight)
 			{

@@ -105,13 +105,17 @@ public class JobTests : Game
         Manager.SetVRCamEyeDistance(0.065f);
         Manager.SetVRCamOffcenter(1f);
         Manager.ToggleDebugInfoVisible();
-        Play("wait 0.02", "tap 60 60", "tap 200 60", "wait 1");
+        Play("wait 0.02", "tap 60 60", "tap 200 60", "wait 0.6", "tap 200 60", "wait 0.6");
 
         Start();
         Assert.Equal(new[] { 20f, 30f, 40f, 0.065f, 1f },
             new[] { Manager.GetAccelSensitivity(), Manager.GetBrakeSensitivity(), Manager.GetSteeringSensitivity(), Manager.GetVRCamEyeDistance(), Manager.GetVRCamOffcenter() });
         Assert.False(Manager._DebugInfoVisible);
-        Assert.Equal(IDEODPadRaceEx.VideoControlMode.CamAccel, Pad._VideoModeSelection);
+        Assert.False(Obj("VRRacing/HUD/Debug").activeSelf);
+        Assert.Equal(IDEODPadRaceEx.VideoControlMode.VRAccel, Pad._VideoModeSelection);
+        Assert.False(Get<Camera>("VRRacing/VehicleCameraController/CameraCenter").enabled);
+        Assert.True(Get<Camera>("VRRacing/VehicleCameraController/CameraLeft").enabled);
+        Assert.True(Get<Camera>("VRRacing/VehicleCameraController/CameraRight").enabled);
     }
 
     [Fact]
