@@ -259,6 +259,7 @@ public class GameManager : MonoBehaviour
 		_VRCamEyeDistance = VRCamEyeDistanceDef;
 		_VRCamOffcenter = VRCamOffcenterDef;
 		_DebugInfoVisible = true;
+		_PresetsDirty = true;
 		SavePrefs ();
 	}
 	

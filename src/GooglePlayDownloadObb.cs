@@ -51,9 +51,9 @@ public class GooglePlayDownloadObb : MonoBehaviour
 
     void Awake()
     {
-        // Layout rectangles and font sizes come from the device resolution, so this must run
+        // Layout rectangles and font sizes come from the screen size, so this must run
         // before the first OnGUI.
-        _ScreenRes.Init(Screen.currentResolution.width, Screen.currentResolution.height);
+        _ScreenRes.Init(Screen.width, Screen.height);
         _LangBut.Init();
         _gameMgr = GameManager.GetGameManager();
 
@@ -225,6 +225,7 @@ public class GooglePlayDownloadObb : MonoBehaviour
             if (www.error != null)
             {
                 this.log("wwww error " + www.error);
+                this._downloadStarted = false;
             }
             else
             {

@@ -43,7 +43,7 @@ public class LANVEVIOTrackManager : MonoBehaviour
 	
 	private void LoadSelectedTrack()
 	{
-		Debug.Log("Loading track id " + (int)_TrackId + LANVEVIOKeepGameObject.LEVEL_PRELOAD_OFFSET);
+		Debug.Log("Loading track id " + ((int)_TrackId + LANVEVIOKeepGameObject.LEVEL_PRELOAD_OFFSET));
 		// Scene index is the track id plus the preload offset, so Spa loads scene 2 when the
 		// offset is 1.
 		Application.LoadLevel((int)_TrackId + LANVEVIOKeepGameObject.LEVEL_PRELOAD_OFFSET);

@@ -93,6 +93,7 @@ public class LANVEVIOVehicleExInput : MonoBehaviour
 
     void Start()
 	{
+        ResetAccelerationAndTapAxes();
         // Without a HUD/Debug object, _debugText stays null and the readout is skipped.
         GameObject go = GameObject.Find("HUD/Debug");
         if (go == null)

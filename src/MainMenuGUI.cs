@@ -72,7 +72,7 @@ public class MainMenuGUI : MonoBehaviour {
 	void Awake(){
 		_gameMgr = GameManager.GetGameManager();	
 		_downloadObb = GetComponent<GooglePlayDownloadObb>();
- 		_ScreenRes.Init (Screen.currentResolution.width, Screen.currentResolution.height);
+ 		_ScreenRes.Init (Screen.width, Screen.height);
 		_LangBut.Init();
 
         AwakeUnityAds();

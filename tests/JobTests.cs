@@ -267,6 +267,14 @@ public class JobTests : Game
         Assert.Equal(1f, Car.forwardInput, 2);
         Play("tap 310 720", "wait 0.6");
         Assert.Contains("Camera view 1", Output);
+
+        // The tilt the phone rests at when the game starts is the zero: it neither steers nor throttles.
+        PlayerPrefs.SetInt("VRType", (int)IDEODPadRaceEx.VideoControlMode.CamAccel);
+        Program.BuildScene(Tap);
+        Play("tilt 0.3 0 -0.5");
+        Engine.Step();
+        Play("wait 4");
+        Assert.Equal((TapAndAccelerometer, 0f, 0f), (VehicleInput._ControleModeSelection, Car.steerInput, Car.forwardInput));
     }
 
     [Fact]

@@ -110,9 +110,9 @@ public class RuleTests : Game
         File.CreateSymbolicLink(Obb, Path.Combine(storage, "missing"));
         Play("wait 0.6");
         string log = GUI.drawn.Single(d => d.StartsWith("Label (27,30,970,160)"));
-        Assert.Contains("    2:", log);
-        Assert.Contains("    6:", log);
-        Assert.DoesNotContain("    1:", log);
+        Assert.Contains("    4:", log);
+        Assert.Contains("    8:", log);
+        Assert.DoesNotContain("    3:", log);
         Assert.Contains(":wwww error ", log);
         Assert.Equal(Vector3.zero, CarPosition);
     }
