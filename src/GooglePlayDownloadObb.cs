@@ -74,28 +74,17 @@ public class GooglePlayDownloadObb : MonoBehaviour
 
     private string GetExpansionFilePath()
     {
-        string androidOBBPath = null;
-        androidOBBPath = GooglePlayDownloader.GetExpansionFilePath();
-
-        return androidOBBPath;
+        return GooglePlayDownloader.GetExpansionFilePath();
     }
 
     private string GetMainOBBPath(string expPath)
     {
-        string mainPath = null;
-
-        mainPath = GooglePlayDownloader.GetMainOBBPath(expPath);
-
-        return mainPath;
+        return GooglePlayDownloader.GetMainOBBPath(expPath);
     }
 
     private string GetPatchOBBPath(string expPath)
     {
-        string patchPath = null;
-
-        patchPath = GooglePlayDownloader.GetPatchOBBPath(expPath);
-
-        return patchPath;
+        return GooglePlayDownloader.GetPatchOBBPath(expPath);
     }
 
     private void FetchOBB()

@@ -247,7 +247,6 @@ public class IDEODPadRaceEx : MonoBehaviour
 	{
 		//Reset controller
 		MoveHorizontal = 0f;
-		Vector3 scent = Vector3.zero;
 		if (forward.HitTest(pos))
 		{
 			MoveForwardDirty = true;

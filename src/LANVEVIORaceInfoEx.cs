@@ -69,8 +69,8 @@ public class LANVEVIORaceInfoEx : MonoBehaviour
 	
 	private void ComputeSpeed()
 	{
-		float v = (int)GetSpeedKmH();	
-		_speedText.text = ((int)v).ToString() + " Km/h";
+		int v = (int)GetSpeedKmH();	
+		_speedText.text = v.ToString() + " Km/h";
 	}
 	
 	private void ComputeLapAndTime()
@@ -143,11 +143,11 @@ public class LANVEVIORaceInfoEx : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		float v = (int)GetSpeedKmH();	
-		_speedText.text = "Speed: " + ((int)v).ToString() + " Km/h";		
+		int v = (int)GetSpeedKmH();	
+		_speedText.text = "Speed: " + v.ToString() + " Km/h";		
 		
 		// Negative speed shows reverse whatever gear the audio reports.
-		if (v < 0f)
+		if (v < 0)
 			_gearText.text = "Gear: R";
 		else
 		{

@@ -101,7 +101,7 @@ public class LANVEVIOVehicleExInput : MonoBehaviour
             return;
         }
 
-        _debugText = GameObject.Find("HUD/Debug").GetComponent<Text>();
+        _debugText = go.GetComponent<Text>();
         if (_debugText != null)
         {
             _debugText.text = ToString();

@@ -252,7 +252,7 @@ public class MainMenuGUI : MonoBehaviour {
        	GUI.Label(_ScreenRes._OptAccelSensitivityRect, strAccelSens, _BtStyle);
 		// Each slider reads the current value and writes it back every frame, so the manager's
 		// setter runs even when nothing was dragged.
-		float acceSens = GUI.HorizontalSlider(
+		float accelSens = GUI.HorizontalSlider(
 			_ScreenRes._OptAccelSensitivityRect
 			, _gameMgr.GetAccelSensitivity()
             , _gameMgr.AccelSensitivityMin
@@ -260,7 +260,7 @@ public class MainMenuGUI : MonoBehaviour {
 			, _BtStyle
 			, GUI.skin.horizontalScrollbarThumb);
 
-		_gameMgr.SetAccelSensitivity(acceSens);
+		_gameMgr.SetAccelSensitivity(accelSens);
 
 		
 		// brake sens
@@ -396,7 +396,7 @@ public class MainMenuGUI : MonoBehaviour {
 	void AwakeUnityAds(){
 		// Null when no "_UnityAdsCtrl" object exists in the scene. ShowPub dereferences the result
 		// without a check.
-		GameObject adsctrl = GameObject.Find("_UnityAdsCtrl") as GameObject;
+		GameObject adsctrl = GameObject.Find("_UnityAdsCtrl");
 		if(adsctrl != null) { 
 			_UnityAdsCtrl = (UnityAdsOnLoad)adsctrl.GetComponent("UnityAdsOnLoad");
 		}
