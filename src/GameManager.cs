@@ -263,7 +263,7 @@ public class GameManager : MonoBehaviour
 		SavePrefs ();
 	}
 	
-	// game mode s helpers
+	// game mode helpers
 	public void SelectNextController ()
 	{
 		if (_DPadRaceEx)

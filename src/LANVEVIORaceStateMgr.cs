@@ -73,7 +73,7 @@ public class LANVEVIORaceStateMgr : MonoBehaviour
 				break;
 			case RaceGameState.RaceStart:
 				StateRaceStart();
-				break			;
+				break;
 			case RaceGameState.Racing:
 				StateRacing();
 				break;

@@ -317,7 +317,7 @@ public class LANVEVIOVehicleExInput : MonoBehaviour
         }
     }
 
-    // Handle key-based inputs for standard vehicle res.
+    // Handle the keyboard hotkeys.
     void KeysUpdate() 
     { 
         // Input state. 
@@ -374,7 +374,7 @@ public class LANVEVIOVehicleExInput : MonoBehaviour
 
         if (_VehicleStandardInput) 
         { 
-            // Check the steer input inside a physis-dependent callback,  
+            // Check the steer input inside a physics-dependent callback,  
             //and store it inside the KeyFixedUpdate callback. 
                 
             // Input steer. 

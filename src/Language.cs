@@ -46,8 +46,8 @@ public class Language {
     public string _VRCamOffcenter;
 
     /// <summary>
-    /// Every public text field stays null until this runs. _StrURLLiteVersion, _StrHighscores'
-    /// siblings aside, is never assigned here, so it stays null.
+    /// Every public text field stays null until this runs. _StrURLLiteVersion is never assigned
+    /// here, so it stays null.
     /// </summary>
     public void Init()
     {

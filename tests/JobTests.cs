@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static LANVEVIOVehicleExInput.ControlMode;
 
-/// <summary>One test for each job of the game, in the order of ../shared/JOBS.md.</summary>
+/// <summary>One test for each of the game's jobs.</summary>
 public class JobTests : Game
 {
     [Fact]
